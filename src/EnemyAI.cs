@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Audio;
 
 /// <summary>
 /// The werewolf chases whichever is nearer, the player or its villager target, measured on the
