@@ -167,7 +167,7 @@ public static class Scenes
         var stages = new[] { Make("Stage 1"), Make("Stage 2"), Make("Stage 3"), Make("Stage 4") };
         (ui.FirstStage, ui.SecondStage, ui.ThirdStage, ui.ForthStage) = (stages[0], stages[1], stages[2], stages[3]);
         var arrow = Make("Arrow", y: 2);
-        var triggers = new[] { Make("Gate 2", tag: "2c", z: 15), Make("Gate 3", tag: "3c", z: 25), Make("Gate 4", tag: "4c", z: 35) };
+        var triggers = new[] { Make("Gate 2", tag: "2c", x: 5, z: 15), Make("Gate 3", tag: "3c", x: -5, z: 25), Make("Gate 4", tag: "4c", z: 35) };
         foreach (var trigger in triggers)
         {
             trigger.AddComponent<Collider>();
