@@ -62,6 +62,12 @@ static class Game
     public static void AssertNear(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
         Assert.True(Vector3.Distance(expected, actual) <= tolerance, $"expected {expected}, was {actual}");
 
+    public static void AssertLooksAt(Vector3 point, Transform looking)
+    {
+        var direction = point - looking.position;
+        AssertNear(direction / direction.magnitude, looking.forward);
+    }
+
     /// <summary>
     /// Angles compared on the circle, so that 359.99 is near 0.
     /// </summary>

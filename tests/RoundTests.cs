@@ -89,7 +89,7 @@ public class RoundTests
         var gates = Game.Find<Stages>().colls;
         var arrow = Game.Find<Stages>().arrow.transform;
         var warrior = Game.Warrior.controller;
-        void AssertPointsAt(GameObject gate) => Game.AssertNear((gate.transform.position - arrow.position) / Vector3.Distance(gate.transform.position, arrow.position), arrow.forward);
+        void AssertPointsAt(GameObject gate) => Game.AssertLooksAt(gate.transform.position, arrow);
         AssertPointsAt(gates[0]);
 
         var wolf = Game.Werewolf();
