@@ -113,7 +113,7 @@ public static class Scenes
             villager.AddComponent<ThirdPersonCharacter>();
             villager.AddComponent<Collider>();
             villager.AddComponent<RandomWare>();
-            var villagerBoom = Make("Boom", villager);
+            var villagerBoom = Make("Villager boom", villager);
             villagerBoom.SetActive(false);
             var swap = villager.AddComponent<SwapScript>();
             swap.ware = ware;
