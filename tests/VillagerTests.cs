@@ -148,6 +148,7 @@ public class VillagerTests
         Engine.Frame(0.02f);
         Assert.Equal(46, health.localHealth);
         Assert.Equal(46, health.slider.value);
+        Assert.Same(wolf.transform, health.slider.transform.parent);
         Engine.Run(1);
         Assert.Equal(46, Game.Find<SliderControl>().healthbar.value);
         Assert.Equal(0, Count("Blood"));
