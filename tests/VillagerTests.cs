@@ -77,6 +77,7 @@ public class VillagerTests
         Game.AssertLooksAt(warrior.position, wolf.transform);
 
         wolf.villager = null;
+        villager.gameObject.tag = "Player";
         CharControl.playerHealth = 0;
         Engine.Frame(0.02f);
         Assert.Same(GameObject.FindGameObjectWithTag("Player"), wolf.villager);
