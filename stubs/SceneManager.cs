@@ -18,13 +18,9 @@ namespace UnityEngine.SceneManagement
         static string pending;
 
         /// <summary>
-        /// Registers the next scene in build order, or replaces the builder of one already there.
+        /// Registers the next scene in build order.
         /// </summary>
-        public static void AddScene(string name, Action build)
-        {
-            scenes.RemoveAll(s => s.name == name);
-            scenes.Add((name, build));
-        }
+        public static void AddScene(string name, Action build) => scenes.Add((name, build));
 
         public static Scene GetActiveScene() => active;
 

@@ -10,12 +10,13 @@ using Xunit;
 /// </summary>
 static class Game
 {
+    static Game() => Scenes.Register();
+
     /// <summary>
     /// The scene is loaded and awake after one frame; its Start runs in the next.
     /// </summary>
     public static void Open(string scene)
     {
-        Scenes.Register();
         foreach (var axis in new[] { "Vertical", "Horizontal", "Mouse X", "Mouse Y" })
         {
             Input.SetAxis(axis, 0);
