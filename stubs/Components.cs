@@ -133,7 +133,14 @@ namespace UnityEngine
             return d;
         }
 
-        public Vector3 desiredVelocity => Remaining().magnitude > stoppingDistance ? Remaining() / Remaining().magnitude * speed : Vector3.zero;
+        public Vector3 desiredVelocity
+        {
+            get
+            {
+                var d = Remaining();
+                return d.magnitude > stoppingDistance ? d / d.magnitude * speed : Vector3.zero;
+            }
+        }
 
         internal override void Tick(float deltaTime)
         {
