@@ -210,7 +210,7 @@ public class CharControl : MonoBehaviour
                 Invoke("StopRight", 1.0f);
             }
 
-            if (forwardMove.x != 0.0f)
+            if (forwardMove.x != 0.0f || forwardMove.z != 0.0f)
             {
                 anim.SetBool("IsRunning", true);
                 if (Input.GetAxis("Vertical") < 0)

@@ -23,6 +23,10 @@ public class WarriorTests
         Engine.Run(1);
         Assert.Equal(0, warrior.IsWalking);
         Game.AssertNear(walked, warrior.transform.position);
+
+        warrior.vrCamera.rotation = Quaternion.Euler(40, 0, 0);
+        Engine.Run(1);
+        Assert.True(warrior.GetComponent<Animator>().GetBool("IsRunning"));
     }
 
     [Fact]
