@@ -89,9 +89,8 @@ public class EnemyAI : MonoBehaviour
         {
             anim.SetBool("IsWalking", false);
         }
-        // Only the x axis is compared here. villagerDistance keeps its last value while villager
-        // is null.
-        distance = Mathf.Abs(player.position.x - transform.position.x);
+        // villagerDistance keeps its last value while villager is null.
+        distance = playerDistance;
         if ((distance <= 1.1f && speed < 0.2f) || (villagerDistance <= 1.1f && speed < 0.2f))
         {
             anim.SetBool("IsAttacking", true);

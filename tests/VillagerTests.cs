@@ -70,6 +70,9 @@ public class VillagerTests
         Engine.Run(2);
         Game.AssertLooksAt(villager.transform.position, wolf.transform);
         Assert.False(wolf.anim.GetBool("IsWalking"));
+        warrior.position = wolf.transform.position + new Vector3(0, 0, 10);
+        Engine.Frame(0.02f);
+        Assert.False(wolf.anim.GetBool("IsAttacking"));
 
         warrior.position = wolf.transform.position + new Vector3(0, 0, 1);
         Engine.Run(0.5f);
