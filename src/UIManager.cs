@@ -94,7 +94,7 @@ public class UIManager : MonoBehaviour
         if (ForthStage.gameObject.activeInHierarchy)
         {
             // Runs every frame while the fourth stage is active, so Win is queued repeatedly. Win
-            // rechecks the counts itself.
+            // rechecks the counts itself and acts only once.
             Invoke("Win",2f);
         }
         else if (villagerNumber == 0 && enemyNumber>0 && ForthStage.gameObject.activeInHierarchy)
@@ -180,11 +180,11 @@ public class UIManager : MonoBehaviour
             if (!WinText.gameObject.activeInHierarchy)
             {
                 WinText.gameObject.SetActive(true);
+                // Once the game restarts, PlayerPrefs carries the result into the next scene.
+                PlayerPrefs.SetInt("Win", 1);
+                source.PlayOneShot(winClip);
+                Invoke("Restart", 10f);
             }
-            // Once the game restarts, PlayerPrefs carries the result into the next scene.
-            PlayerPrefs.SetInt("Win", 1);
-            source.PlayOneShot(winClip);
-            Invoke("Restart", 10f);
         }
         else
         {

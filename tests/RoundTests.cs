@@ -136,6 +136,7 @@ public class RoundTests
 
         Engine.Run(9.8f);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(1, Plays(ui.GetComponent<AudioSource>(), ui.winClip));
         Engine.Run(0.2f);
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(1, PlayerPrefs.GetInt("Win"));
