@@ -25,6 +25,7 @@ public class AudioControlTheme : MonoBehaviour
       else  if (!GameObject.FindGameObjectWithTag("Warewolf") && source.clip == war)
         {
             source.clip = peace;
+            source.volume -= 0.2f;
             source.PlayDelayed(2);
         }
 
