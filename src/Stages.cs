@@ -14,11 +14,11 @@ public class Stages : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        Quaternion tookorokto = arrow.transform.rotation;
+        Quaternion arrowRotation = arrow.transform.rotation;
         // Zeroing x and z leaves the arrow with only its yaw.
-        tookorokto.x = 0;
-        tookorokto.z = 0;
-        arrow.transform.rotation = tookorokto;
+        arrowRotation.x = 0;
+        arrowRotation.z = 0;
+        arrow.transform.rotation = arrowRotation;
         // The arrow points at colls[0] while only the first stage is open, at colls[1] once the
         // second opens, and at colls[2] once the third opens. It is hidden when the fourth is
         // active.
