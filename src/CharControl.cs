@@ -85,7 +85,7 @@ public class CharControl : MonoBehaviour
         //local
         if (PlayerPrefs.GetInt("Cardboard") == 0)
         {
-            // Without a charge, a press starts the left attack. Method clears it after 1 s. With a
+            // Without a charge, a press starts the left attack. FirstPhase clears it after 1 s. With a
             // charge, the same press goes to the right attack instead.
             if ((Input.GetMouseButtonDown(0) && !energy) || (GvrViewer.Instance.Triggered == true && !energy) || (Input.GetButtonDown("Fire") && !energy))
             {
@@ -101,7 +101,7 @@ public class CharControl : MonoBehaviour
                 {
                     Invoke("ThirdAttackStage", 0);
                 }
-                StartCoroutine(Method());
+                StartCoroutine(FirstPhase());
             }
             else
             {
@@ -242,7 +242,7 @@ public class CharControl : MonoBehaviour
     /// <summary>
     /// Clears the left attack and jump flags 1 s after they were set.
     /// </summary>
-    IEnumerator Method()
+    IEnumerator FirstPhase()
     {
         yield return new WaitForSeconds(1f);
         anim.SetBool("IsJumping", false);
@@ -298,7 +298,7 @@ public class CharControl : MonoBehaviour
     public void AttackVR()
     {
         anim.SetBool("AttackLeft", true);
-        StartCoroutine(Method());
+        StartCoroutine(FirstPhase());
     }
     void SecondAttackStage()
     {
@@ -319,7 +319,7 @@ public class CharControl : MonoBehaviour
         if (phase == 0 && !anim.GetBool("SecondAttack") && !anim.GetBool("ThirdAttack"))
         {
             anim.SetBool("AttackLeft", true);
-            StartCoroutine(Method());
+            StartCoroutine(FirstPhase());
         }
         else if (phase == 1 && !anim.GetBool("AttackLeft") && !anim.GetBool("ThirdAttack"))
         {
