@@ -21,7 +21,6 @@ public class CameraController : MonoBehaviour
     void Start()
     {
         camTransform = transform;
-        Quaternion camLook = lookAt.transform.rotation;
         
     }
 
