@@ -13,7 +13,6 @@ public class EnemyAI : MonoBehaviour
     Transform player;
     NavMeshAgent agent;
     float speed;
-    float distance;
     Slider healthbar;
     AudioSource source;
     public AudioClip roar;
@@ -90,8 +89,7 @@ public class EnemyAI : MonoBehaviour
             anim.SetBool("IsWalking", false);
         }
         // villagerDistance keeps its last value while villager is null.
-        distance = playerDistance;
-        if ((distance <= 1.1f && speed < 0.2f) || (villagerDistance <= 1.1f && speed < 0.2f))
+        if ((playerDistance <= 1.1f && speed < 0.2f) || (villagerDistance <= 1.1f && speed < 0.2f))
         {
             anim.SetBool("IsAttacking", true);
         }
