@@ -139,9 +139,9 @@ public class UIManager : MonoBehaviour
 
     }
 
-    private IEnumerator UIControls(float a)
+    private IEnumerator UIControls(float delay)
     {
-        yield return new WaitForSecondsRealtime(a);
+        yield return new WaitForSecondsRealtime(delay);
         // Values other than 0 or 1 show no guide.
         if (PlayerPrefs.GetInt("Controller") == 0)
         {
@@ -156,9 +156,9 @@ public class UIManager : MonoBehaviour
         yield return new WaitForSecondsRealtime(7);
     }
 
-    private IEnumerator StartGame(float a)
+    private IEnumerator StartGame(float delay)
     {
-        yield return new WaitForSecondsRealtime(a);
+        yield return new WaitForSecondsRealtime(delay);
         
         // Both guides are destroyed so neither can reappear after the game starts.
         Destroy(controlsCardboard);
