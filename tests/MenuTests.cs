@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 3: the viewer choice, the main menu and the end screen.
+/// The viewer choice, the main menu and the end screen.
 /// </summary>
 public class MenuTests
 {

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 to 7 in WindowsScene: the intro and its skip, the HUD counts, the stages, the win and the lose.
+/// In WindowsScene: the intro and its skip, the HUD counts, the stages, the win and the lose.
 /// </summary>
 public class RoundTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 18 and 19: the theme, the animation events' sounds and the legacy animations.
+/// The theme, the animation events' sounds and the legacy animations.
 /// </summary>
 public class SoundTests
 {

@@ -4,7 +4,7 @@ using UnityStandardAssets.Characters.ThirdPerson;
 using Xunit;
 
 /// <summary>
-/// Jobs 12 to 16: disguises and reveals, the werewolf's chase and health, villagers hurt, and the
+/// Disguises and reveals, the werewolf's chase and health, villagers hurt, and the
 /// villagers' patrol and battle.
 /// </summary>
 public class VillagerTests

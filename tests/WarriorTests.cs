@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 to 11 and 17: walking and the VR view, the attacks, hurt and death, the pickups and the
+/// Walking and the VR view, the attacks, hurt and death, the pickups and the
 /// third-person camera.
 /// </summary>
 public class WarriorTests
